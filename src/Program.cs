@@ -10,7 +10,7 @@ namespace dir2html {
             Console.WriteLine("rootPath = " + rootPath);
 
             //html路径
-            string htmlPath = rootPath + "\\index.html";
+            string htmlPath = rootPath + "/index.html";
 
             //创建StreamWriter对象
             StreamWriter sw = new StreamWriter(htmlPath, false);
