@@ -1,6 +1,7 @@
 using System;
 
 using System.IO;
+using System.Net;
 
 namespace dir2html {
     class Program {
@@ -13,7 +14,7 @@ namespace dir2html {
             string htmlPath = rootPath + "/index.html";
 
             //创建StreamWriter对象
-            StreamWriter sw = new StreamWriter(htmlPath, false);
+            using StreamWriter sw = new StreamWriter(htmlPath, false);
 
             //向index.html写入头文件信息
             WriteHtmlHead(sw);
@@ -54,10 +55,10 @@ namespace dir2html {
                         line += "&nbsp";
                     }
                     line += "<a href=\"";
-                    line += link_path;
+                    line += string.Join("/", Array.ConvertAll(link_path.Split('/'), Uri.EscapeDataString));
                     line += "\">";
                     line += "|-";
-                    line += name;
+                    line += WebUtility.HtmlEncode(name);
                     line += "</a>";
                     sw.WriteLine(line);
                 }
@@ -89,9 +90,9 @@ namespace dir2html {
 
                     line += "<a>[</a>&nbsp";
                     line += "<a href=\"";
-                    line += dictory_path;
+                    line += string.Join("/", Array.ConvertAll(dictory_path.Split('/'), Uri.EscapeDataString));
                     line += "\">";
-                    line += dictory_name;
+                    line += WebUtility.HtmlEncode(dictory_name);
                     line += "</a>";
                     line += "&nbsp<a>]</a>";
                     sw.WriteLine(line);
@@ -106,7 +107,7 @@ namespace dir2html {
         public static void WriteHtmlHead(StreamWriter sw) {
             string htmlhead = "<HTML>\r\n";
             // The charset here should match the writer's encoding; StreamWriter defaults to UTF-8.
-            htmlhead += "<HEAD>\r\n<meta content=\"text/html; charset=UTF-8\" />\r\n</HEAD>\r\n";
+            htmlhead += "<HEAD>\r\n<meta http-equiv=\"Content-Type\" content=\"text/html; charset=UTF-8\" />\r\n</HEAD>\r\n";
             htmlhead += "<body>\r\n";
             sw.WriteLine(htmlhead);
         }

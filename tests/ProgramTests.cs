@@ -11,6 +11,7 @@ namespace dir2html.Tests {
             Directory.CreateDirectory(Path.Combine(root, "sub"));
             Directory.CreateDirectory(Path.Combine(root, ".hidden"));
             File.WriteAllText(Path.Combine(root, "top.txt"), "top");
+            File.WriteAllText(Path.Combine(root, "a&b #1.txt"), "special");
             File.WriteAllText(Path.Combine(root, "dir2html.exe"), "exe");
             File.WriteAllText(Path.Combine(root, "sub", "inner.txt"), "inner");
             File.WriteAllText(Path.Combine(root, "sub", "index.html"), "old");
@@ -28,6 +29,8 @@ namespace dir2html.Tests {
                 }
 
                 string[] lines = File.ReadAllLines(Path.Combine(root, "index.html"));
+                Assert.Contains("<meta http-equiv=\"Content-Type\" content=\"text/html; charset=UTF-8\" />", lines);
+                Assert.Contains("<br>&nbsp&nbsp<a href=\"./a%26b%20%231.txt\">|-a&amp;b #1.txt</a>", lines);
                 Assert.Contains("<br>&nbsp&nbsp<a href=\"./top.txt\">|-top.txt</a>", lines);
                 Assert.Contains("<br><br>&nbsp&nbsp<a>[</a>&nbsp<a href=\"./sub\">sub</a>&nbsp<a>]</a>", lines);
                 Assert.Contains("<br>&nbsp&nbsp&nbsp&nbsp<a href=\"./sub/inner.txt\">|-inner.txt</a>", lines);
